@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using AKFB_2._;
 
 namespace AKFB_2
 {
@@ -876,6 +877,14 @@ namespace AKFB_2
 	            }
             }
             return Graph;
+        }
+        // Gibt den höchsten Index jeder Dimension zurück, nicht die Anzahl
+        private int[] getmatrixsize(ref double[,] Matrix)
+        {
+            int[] matrixsize = new int[2];
+            matrixsize[0] = Matrix.GetUpperBound(0);
+            matrixsize[1] = Matrix.GetUpperBound(1);
+            return matrixsize;
         }
         private double getMaximaMatrix(ref double[,] Matrix)
         {
