@@ -225,6 +225,9 @@ namespace AKFB_2
                 Zmax2 = Zmax2 + 1;
             }
             Zmax2 = Zmax2 - 1;
+            // The height lines start at the first multiple of the step that is not below ZMIN,
+            // and not below 0.
+            double Zmin2 = Math.Max(0, Math.Ceiling(ZMIN / Math.Pow(10, Zhoch)));
 
             double[] vAnfang = new double[3];
             double[] vEnde = new double[3];
@@ -314,7 +317,7 @@ namespace AKFB_2
                 {
                     // With Z_Div_2 of 2, only every second height mark is drawn, and the topmost
                     // mark is always drawn.
-                    if ((x % Z_Div_2) == 0 || x == Zmax2) 
+                    if (x >= Zmin2 && ((x % Z_Div_2) == 0 || x == Zmax2)) 
                     {
                         vAnfang[0] = 0; vEnde[0] = 0;
                         vAnfang[1] = 0; vEnde[1] = matrixsize[1];
@@ -336,7 +339,7 @@ namespace AKFB_2
             {
                 for (x = 0; x <= Zmax2; x++) 
                 {
-                    if ((x % Z_Div_2) == 0 || x == Zmax2) 
+                    if (x >= Zmin2 && ((x % Z_Div_2) == 0 || x == Zmax2)) 
                     {
                         vAnfang[0] = matrixsize[0]; vEnde[0] = matrixsize[0];
                         vAnfang[1] = 0; vEnde[1] = matrixsize[1];
@@ -358,7 +361,7 @@ namespace AKFB_2
             {
                 for (x = 0; x <= Zmax2; x++) 
                 {
-                    if ((x % Z_Div_2) == 0 || x == Zmax2) 
+                    if (x >= Zmin2 && ((x % Z_Div_2) == 0 || x == Zmax2)) 
                     {
                         vAnfang[0] = 0; vEnde[0] = 0;
                         vAnfang[1] = 0; vEnde[1] = matrixsize[1];
@@ -380,7 +383,7 @@ namespace AKFB_2
             {
                 for (x = 0; x <= Zmax2; x++) 
                 {
-                    if ((x % Z_Div_2) == 0 || x == Zmax2) 
+                    if (x >= Zmin2 && ((x % Z_Div_2) == 0 || x == Zmax2)) 
                     {
                         vAnfang[0] = matrixsize[0]; vEnde[0] = matrixsize[0];
                         vAnfang[1] = 0; vEnde[1] = matrixsize[1];
@@ -403,7 +406,7 @@ namespace AKFB_2
             {
                 for (x = 0; x <= Zmax2; x++) 
                 {
-                    if ((x % Z_Div_2) == 0 || x == Zmax2) 
+                    if (x >= Zmin2 && ((x % Z_Div_2) == 0 || x == Zmax2)) 
                     {
                         vAnfang[0] = 0; vEnde[0] = matrixsize[0];
                         vAnfang[1] = 0; vEnde[1] = 0;
@@ -425,7 +428,7 @@ namespace AKFB_2
             {
                 for (x = 0; x <= Zmax2; x++) 
                 {
-                    if ((x % Z_Div_2) == 0 || x == Zmax2) 
+                    if (x >= Zmin2 && ((x % Z_Div_2) == 0 || x == Zmax2)) 
                     {
                         vAnfang[0] = 0; vEnde[0] = matrixsize[0];
                         vAnfang[1] = 0; vEnde[1] = 0;
@@ -447,7 +450,7 @@ namespace AKFB_2
             {
                 for (x = 0; x <= Zmax2; x++) 
                 {
-                    if ((x % Z_Div_2) == 0 || x == Zmax2) 
+                    if (x >= Zmin2 && ((x % Z_Div_2) == 0 || x == Zmax2)) 
                     {
                         vAnfang[0] = 0; vEnde[0] = matrixsize[0];
                         vAnfang[1] = matrixsize[1]; vEnde[1] = matrixsize[1];
@@ -469,7 +472,7 @@ namespace AKFB_2
             {
                 for (x = 0; x <= Zmax2; x++) 
                 {
-                    if ((x % Z_Div_2) == 0 || x == Zmax2) 
+                    if (x >= Zmin2 && ((x % Z_Div_2) == 0 || x == Zmax2)) 
                     {
                         vAnfang[0] = 0; vEnde[0] = matrixsize[0];
                         vAnfang[1] = matrixsize[1]; vEnde[1] = matrixsize[1];
@@ -780,25 +783,23 @@ namespace AKFB_2
                 return Color.FromArgb(255, 128, 0, 0);
             }
 
-            // The divisor is ZMAX - 2*ZMIN, not the range, so the fraction matches the share of
-            // the range only when ZMIN is 0. The bands are blue up to 0.4, then green, then red
-            // from 0.6.
-            if ((ZMittel / (ZAbst - ZMIN)) <= 0.4)
+            // The bands are shares of the range: blue up to 0.4, then green, then red from 0.6.
+            if (((ZMittel - ZMIN) / ZAbst) <= 0.4)
             {
-                B = Math.Min(255, (((ZMittel/(ZAbst-ZMIN))) * (637.5)) + 128);
-                G = Math.Max(0, (((ZMittel) / (ZAbst - ZMIN)) * (1274)) - 255);
+                B = Math.Min(255, ((((ZMittel - ZMIN) / ZAbst)) * (637.5)) + 128);
+                G = Math.Max(0, (((ZMittel - ZMIN) / ZAbst) * (1274)) - 255);
                 R = 0;
             }
-            if ((ZMittel / (ZAbst - ZMIN)) > 0.4 && (ZMittel / (ZAbst - ZMIN)) < 0.6)
+            if (((ZMittel - ZMIN) / ZAbst) > 0.4 && ((ZMittel - ZMIN) / ZAbst) < 0.6)
             {
-                B = Math.Max(0, (-((ZMittel) / (ZAbst - ZMIN)) * (1275)) + 765);
+                B = Math.Max(0, (-((ZMittel - ZMIN) / ZAbst) * (1275)) + 765);
                 G = 255;
-                R = Math.Max(0, (((ZMittel) / (ZAbst - ZMIN)) * (1275)) - (510));
+                R = Math.Max(0, (((ZMittel - ZMIN) / ZAbst) * (1275)) - (510));
             }
-            if ((ZMittel / (ZAbst - ZMIN)) >= 0.6)
+            if (((ZMittel - ZMIN) / ZAbst) >= 0.6)
             {
-                R = Math.Min(255, (((ZMittel) / (ZAbst - ZMIN)) * (1275D / 2D)) + 765);
-                G = Math.Max(0, (-((ZMittel) / (ZAbst - ZMIN)) * (1275)) + 1020);
+                R = Math.Min(255, (((ZMittel - ZMIN) / ZAbst) * (1275D / 2D)) + 765);
+                G = Math.Max(0, (-((ZMittel - ZMIN) / ZAbst) * (1275)) + 1020);
                 B = 0;
             }
             return Color.FromArgb(255, (int)R, (int)G, (int)B);
@@ -1028,10 +1029,8 @@ namespace AKFB_2
 	        bool schleife = true;
 	        double[] E = new double[3];
 	        double[] S = new double[3];
-	        E = Endpunkt;
-	        S = Startpunkt;
-	        // E and S are the caller's arrays themselves, so this swap also swaps the points the
-	        // caller passed in.
+	        Array.Copy(Endpunkt, E, 3);
+	        Array.Copy(Startpunkt, S, 3);
 	        if (E[1] < S[1]) 
             {
 		        for (a = 0; a < 3; a++) 
@@ -1166,18 +1165,20 @@ namespace AKFB_2
         }
         private int getVektorkoord(ref double[] Vektor, ref double Koord)
         {
-            // This product is the step width times the distance from the start, not the distance
-            // divided by the step width, so it is only a rough starting index. The loop below
-            // finds the first entry greater than Koord.
-            double Pos = ((Vektor[1] - Vektor[0]) * (Koord - Vektor[0]));
+            // The distance from the start divided by the step width, floored, is a lower bound of
+            // the answer. The loop below finds the first entry greater than Koord.
+            double Pos = ((Koord - Vektor[0]) / (Vektor[1] - Vektor[0]));
             // If the start guess lies past the end of the table, the table length is returned,
             // which is one past the last valid index.
             if (Pos > Vektor.Length)
             {
                 return (Vektor.Length);
             }
-            // Convert.ToInt16 throws when the floor lies outside the Int16 range. A negative start
-            // index would make the Vektor[c] read below throw.
+            // A point below the table, or a table whose entries are all equal (NaN), starts at 0.
+            if (!(Pos >= 0))
+            {
+                Pos = 0;
+            }
             int c = Convert.ToInt16(Math.Floor(Pos));
             // The result is the index of the first entry greater than Koord, or Vektor.Length if
             // there is none. A point that lies beyond the range therefore maps to one pixel past
