@@ -91,8 +91,10 @@ namespace AKFB_2
           
             double ZMIN_Matrix = 0;
             double ZMAX_Matrix = 0;
-            // 9e99 and -9e99 act as markers for "not set". Once they have been replaced, a later
-            // call keeps the first matrix's range, because ZMAX and ZMIN are never reset.
+            // 9e99 and -9e99 act as markers for "not set". The caller's values are put back
+            // before returning, so a later call takes its own matrix's range.
+            double ZMAX_ex = ZMAX;
+            double ZMIN_ex = ZMIN;
             if (ZMAX == 9E+99) 
             {
                 ZMAX_Matrix = getMaximaMatrix(ref Matrix);//größtes Element der Matrix im *Struct* ZMAX abspeichern
@@ -213,9 +215,10 @@ namespace AKFB_2
                 Z_Div_2 = 1;
                 Zhoch = Math.Floor(Math.Log10(ZMax_ZMin_Dif));
             }
-            double Zmax2 = 1;
+            double Zmax2 = 0;
             // Zmax2 becomes the largest multiple k of the step for which k*step does not go above
-            // ZMAX, with a limit of 99. With a step of 10 and ZMAX of 57, Zmax2 is 5.
+            // ZMAX, with a limit of 99. With a step of 10 and ZMAX of 57, Zmax2 is 5. Below a ZMAX
+            // of 0 it is -1, and no height lines are drawn.
             while (Zmax2 < 100) 
             {
 	            if (Math.Pow(10,Zhoch)*Zmax2 > ZMAX) 
@@ -574,6 +577,10 @@ namespace AKFB_2
                     }
                 }
             }
+            // Range and picture bounds as before the call, so the next call sets them afresh
+            ZMAX = ZMAX_ex;
+            ZMIN = ZMIN_ex;
+            xmin = 0; xmax = 0; ymin = 0; ymax = 0;
             return Graph;
         }
         private Bitmap zeichneKontur(ref Bitmap Graph, double[,] Matrix, double[] Klinen)

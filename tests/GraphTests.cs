@@ -49,6 +49,20 @@ public class GraphTests
         Assert.True(Voll.Max() - Voll.Min() > 50);
         Assert.True(Flach.Max() - Flach.Min() < 10);
         Assert.True(Flach.Min() < 75 && Flach.Max() > 60);
+
+        // Ein zweiter Aufruf nimmt den Bereich seiner eigenen Daten
+        double[] Andere = { 50, 60 };
+        Assert.Equal(Voll, Zeilen(AusDaten.createGraph(ref Andere), Linie));
+    }
+
+    [Fact]
+    public void KonstanteReiheZeichnetLinie()
+    {
+        double[] Reihe = { 5, 5, 5 };
+        myGraph Graf = new myGraph(200, 150);
+        Graf.ZeichneKoordSystem = false;
+
+        Assert.Single(Zeilen(Graf.createGraph(ref Reihe), Linie));
     }
 
     [Fact]

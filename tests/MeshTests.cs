@@ -90,6 +90,18 @@ public class MeshTests
     }
 
     [Fact]
+    public void ZweiterAufrufWieEinNeuesMesh()
+    {
+        mesh Mesh = new mesh(300, 220);
+        Mesh.az = 30;
+        Mesh.el = 30;
+        Mesh.createmesh(Welle(10, 0));
+        Mesh.az = 60;
+
+        Assert.Equal(0, Unterschied(Mesh.createmesh(Welle(1000, 50)), Zeichne(Welle(1000, 50), 60, 30)));
+    }
+
+    [Fact]
     public void FlaechenInHoehenfarbeMitTransparenz()
     {
         ZeigtAlleBaender(Zeichne(Rampe(0), 0, 0, m => { m.zeichneFlächen = true; m.pTransparenz = 1; }));
@@ -173,14 +185,17 @@ public class MeshTests
     [Theory]
     [InlineData(50, 30, 30)]
     [InlineData(0, 30, 90)]
-    public void HoehenlinienNichtUnterDemKasten(double off, int az, int el)
+    [InlineData(-50, 30, 30)]
+    public void HoehenlinienImKasten(double off, int az, int el)
     {
         // Die tiefste Kastenecke liegt in der Zeile über Bildhoehe - Bildrand; darunter landet nur,
-        // was unter dem Kasten liegt.
+        // was unter dem Kasten liegt. Über Bildrand liegt nur die oberste Ecke oder Kante, keine
+        // ganze Höhenlinie.
         Point[] Schwarz = Pixel(Zeichne(Welle(10, off), az, el), 0, 0, 0);
 
         Assert.NotEmpty(Schwarz);
         Assert.DoesNotContain(Schwarz, p => p.Y >= 220 - 10);
+        Assert.True(Schwarz.Count(p => p.Y < 10) < 20);
     }
 
     [Fact]

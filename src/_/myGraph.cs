@@ -57,6 +57,10 @@ namespace AKFB_2._
 
             xmin = 0;
             xmax = Vektor.Length;
+            // The caller's ymin/ymax (0: from the data) are put back before returning, so a later
+            // call scans and widens its own data.
+            double ymin_ex = ymin;
+            double ymax_ex = ymax;
 
             // Bestimme Minumum/Maximum
             if (ymin == 0)
@@ -115,6 +119,8 @@ namespace AKFB_2._
                 
                 Graph = drawVektor(ref Graph, vektorStart, vektorEnde, Farbe);
             }
+            ymin = ymin_ex;
+            ymax = ymax_ex;
 
                 return Graph;
         }
@@ -195,10 +201,10 @@ namespace AKFB_2._
             }
 
             // Picks the axis with more grid steps, so the line is stepped one pixel at a time
-            // along its longer direction and stays unbroken. A zero x step makes the left side
-            // NaN, and the comparison then fails, which sends vertical segments to the else
-            // branch.
-            if (Math.Abs(DifferenzVVektor[0] / (xvektr[1] - xvektr[0])) >= Math.Abs(DifferenzVVektor[1] / (yvektr[1] - yvektr[0])))
+            // along its longer direction and stays unbroken. Vertical segments go to the else
+            // branch. A constant series has a zero y grid step, which makes the right side NaN;
+            // the comparison then fails, which keeps its flat segments in the x branch.
+            if (!(Math.Abs(DifferenzVVektor[0] / (xvektr[1] - xvektr[0])) < Math.Abs(DifferenzVVektor[1] / (yvektr[1] - yvektr[0]))))
             {
                 x0 = getVektorkoord(ref xvektr, ref Startpunkt[0]);
                 x1 = getVektorkoord(ref xvektr, ref Endpunkt[0]);
