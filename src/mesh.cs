@@ -661,10 +661,10 @@ namespace AKFB_2
             // pixels with 2 are blended.
             iIDMatrix = new int[((Rx - lx) + 1), (By - ty) + 1];
 
-            double LinetoP2 = Math.Atan2((double)(P1neu[0] - P2neu[0]), (double)(P1neu[1] - P2neu[1]));
-            double LinetoP3 = Math.Atan2((double)(P1neu[0] - P3neu[0]), (double)(P1neu[1] - P3neu[1]));
-            double LineP3toP2 = Math.Atan2((double)(P2neu[0] - P3neu[0]), (double)(P2neu[1] - P3neu[1]));
-            double LineP2toP = Math.Atan2((double)(P2neu[0] - P1neu[0]), (double)(P2neu[1] - P1neu[1]));
+            double LinetoP2 = Math.Atan2(P1neu[0] - P2neu[0], P1neu[1] - P2neu[1]);
+            double LinetoP3 = Math.Atan2(P1neu[0] - P3neu[0], P1neu[1] - P3neu[1]);
+            double LineP3toP2 = Math.Atan2(P2neu[0] - P3neu[0], P2neu[1] - P3neu[1]);
+            double LineP2toP = Math.Atan2(P2neu[0] - P1neu[0], P2neu[1] - P1neu[1]);
             double Vertauscht = 0;//links rechts vertauscht, wenn 1 -->größer +PI  
             double Vertauscht1 = 0;//Kreissegmente (-180 und 180 Grad) vertauscht, wenn 1 oder -1
 
@@ -701,7 +701,7 @@ namespace AKFB_2
             {
                 for (int hoeheyAchse = 0; hoeheyAchse <= (By - ty); hoeheyAchse++)
                 {
-                    double LinetoP1 = Math.Atan2((double)(P1neu[0] - xAchse - lx), (double)(P1neu[1] - hoeheyAchse - ty));
+                    double LinetoP1 = Math.Atan2(P1neu[0] - xAchse - lx, P1neu[1] - hoeheyAchse - ty);
                     if (Vertauscht == 0 && LinetoP1 >= Math.Min(LinetoP2, LinetoP3) && LinetoP1 <= Math.Max(LinetoP2, LinetoP3))
                     {
                         iIDMatrix[xAchse, hoeheyAchse] = iIDMatrix[xAchse, hoeheyAchse] + 1;
@@ -722,7 +722,7 @@ namespace AKFB_2
                     }
                     if (iIDMatrix[xAchse, hoeheyAchse] != 0)
                     {
-                        double LineP3toP1 = Math.Atan2((double)(P2neu[0] - xAchse - lx), (double)(P2neu[1] - hoeheyAchse - ty));
+                        double LineP3toP1 = Math.Atan2(P2neu[0] - xAchse - lx, P2neu[1] - hoeheyAchse - ty);
                         if (Vertauscht1 == 0 && LineP3toP1 >= Math.Min(LineP3toP2, LineP2toP) && LineP3toP1 <= Math.Max(LineP3toP2, LineP2toP))
                         {
                             iIDMatrix[xAchse, hoeheyAchse] = iIDMatrix[xAchse, hoeheyAchse] + 1;
@@ -836,10 +836,10 @@ namespace AKFB_2
             v1_1[0] = matrixsize[0];
             for (y = 0; y < matrixsize[1]; y++) 
             {
-	            v1_1[1] = ((double)y)/1;
+	            v1_1[1] = y;
 	            for (x = 1; x < 1000; x++) 
                 {
-	                v1_1[2] = Math.Pow(10,Zfk)*x/1;
+	                v1_1[2] = Math.Pow(10,Zfk)*x;
 	                if (v1_1[2] > ZMAX) 
                     {
                         break;
