@@ -70,7 +70,6 @@ namespace AKFB_2
             {
                 Matrix = spiegleYMatrix(ref Matrix);
             }
-            matrixsize = new int[2];
             matrixsize = getmatrixsize(ref Matrix);
             //color
             Color FarbeWeiss;
@@ -506,7 +505,6 @@ namespace AKFB_2
                 {
                     for (y = 0; y < matrixsize[1]; y++) 
                     {
-                        Farbe = Color.FromArgb(255, 255, 0, 0);
                         v6[0] = x - 1;
                         v6[1] = y;
                         // The matrix index runs up to matrixsize inclusive, which shows that
@@ -900,7 +898,6 @@ namespace AKFB_2
             int x;
             int y;
             int[] matrixsize;
-            matrixsize = new int[2];
             matrixsize = getmatrixsize(ref Matrix);
             maxi = -9E+99;
             // The bounds are inclusive because getmatrixsize returns the highest index in each
@@ -923,7 +920,6 @@ namespace AKFB_2
             int x;
             int y;
             int[] matrixsize;
-            matrixsize = new int[2];
             matrixsize = getmatrixsize(ref Matrix);
             mini = 9E+99;
             for (x = 0; x <= matrixsize[0]; x++) 
@@ -943,7 +939,6 @@ namespace AKFB_2
             int x;
             int y;
             int[] matrixsize;
-            matrixsize = new int[2];
             matrixsize = getmatrixsize(ref Matrix);
             
             double[,] ergMatrix = new double[matrixsize[0]+1,matrixsize[1]+1];
@@ -965,7 +960,6 @@ namespace AKFB_2
             int x;
             int y;
             int[] matrixsize;
-            matrixsize = new int[2];
             matrixsize = getmatrixsize(ref Matrix);
             double[,] ergMatrix = new double[matrixsize[0]+1,matrixsize[1]+1];
 
@@ -984,7 +978,6 @@ namespace AKFB_2
             int x;
             int y;
             int[] matrixsize;
-            matrixsize = new int[2];
             matrixsize = getmatrixsize(ref Matrix);
             // The dimensions are swapped here, so a 3x5 matrix becomes 5x3.
             double[,] ergMatrix = new double[matrixsize[1] + 1, matrixsize[0] + 1];

@@ -93,7 +93,6 @@ namespace AKFB_2._
             // over a tenth. Example: data 0..10 gives ymax 11, then ymin 0 - 11*0.1 = -1.1.
             ymin = ymin - (Math.Abs(ymax  - ymin) * 0.1);
 
-            Farbe = System.Drawing.Color.FromArgb(255, 0, 0, 0);
             // From here on xmax is the last index, so x maps from 0 to Length-1 across the plot
             // area. The Length value set above is used only to bound the min/max scan.
             xmax = Vektor.Length - 1;
