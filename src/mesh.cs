@@ -661,8 +661,8 @@ namespace AKFB_2
 
             double LinetoP2 = Math.Atan2(P1neu[0] - P2neu[0], P1neu[1] - P2neu[1]);
             double LinetoP3 = Math.Atan2(P1neu[0] - P3neu[0], P1neu[1] - P3neu[1]);
-            double LineP3toP2 = Math.Atan2(P2neu[0] - P3neu[0], P2neu[1] - P3neu[1]);
-            double LineP2toP = Math.Atan2(P2neu[0] - P1neu[0], P2neu[1] - P1neu[1]);
+            double LineP2toP3 = Math.Atan2(P2neu[0] - P3neu[0], P2neu[1] - P3neu[1]);
+            double LineP2toP1 = Math.Atan2(P2neu[0] - P1neu[0], P2neu[1] - P1neu[1]);
             double Vertauscht = 0;//links rechts vertauscht, wenn 1 -->größer +PI  
             double Vertauscht1 = 0;//Kreissegmente (-180 und 180 Grad) vertauscht, wenn 1 oder -1
 
@@ -681,16 +681,16 @@ namespace AKFB_2
             {
                 Vertauscht = 0;
             }
-            //P3toP2
-            if ((LineP3toP2 - LineP2toP) > Math.PI)
+            //P2toP3
+            if ((LineP2toP3 - LineP2toP1) > Math.PI)
             {
                 Vertauscht1 = 1;
             }
-            if ((LineP3toP2 - LineP2toP) < ((-1) * Math.PI))
+            if ((LineP2toP3 - LineP2toP1) < ((-1) * Math.PI))
             {
                 Vertauscht1 = -1;
             }
-            if (((-1) * Math.PI) < (LineP3toP2 - LineP2toP) && (LineP3toP2 - LineP2toP) < Math.PI)
+            if (((-1) * Math.PI) < (LineP2toP3 - LineP2toP1) && (LineP2toP3 - LineP2toP1) < Math.PI)
             {
                 Vertauscht1 = 0;
             }
@@ -699,42 +699,42 @@ namespace AKFB_2
             {
                 for (int hoeheyAchse = 0; hoeheyAchse <= (By - ty); hoeheyAchse++)
                 {
-                    double LinetoP1 = Math.Atan2(P1neu[0] - xAchse - lx, P1neu[1] - hoeheyAchse - ty);
-                    if (Vertauscht == 0 && LinetoP1 >= Math.Min(LinetoP2, LinetoP3) && LinetoP1 <= Math.Max(LinetoP2, LinetoP3))
+                    double LinetoPixel = Math.Atan2(P1neu[0] - xAchse - lx, P1neu[1] - hoeheyAchse - ty);
+                    if (Vertauscht == 0 && LinetoPixel >= Math.Min(LinetoP2, LinetoP3) && LinetoPixel <= Math.Max(LinetoP2, LinetoP3))
                     {
                         iIDMatrix[xAchse, hoeheyAchse] = iIDMatrix[xAchse, hoeheyAchse] + 1;
                     }
                     if (Vertauscht == 1)
                     {
-                        if (LinetoP1 >= LinetoP2 || LinetoP1 <= LinetoP3)
+                        if (LinetoPixel >= LinetoP2 || LinetoPixel <= LinetoP3)
                         {
                             iIDMatrix[xAchse, hoeheyAchse] = iIDMatrix[xAchse, hoeheyAchse] + 1;
                         }
                     }
                     if (Vertauscht == -1)
                     {
-                        if (LinetoP1 <= LinetoP2 || LinetoP1 >= LinetoP3)
+                        if (LinetoPixel <= LinetoP2 || LinetoPixel >= LinetoP3)
                         {
                             iIDMatrix[xAchse, hoeheyAchse] = iIDMatrix[xAchse, hoeheyAchse] + 1;
                         }
                     }
                     if (iIDMatrix[xAchse, hoeheyAchse] != 0)
                     {
-                        double LineP3toP1 = Math.Atan2(P2neu[0] - xAchse - lx, P2neu[1] - hoeheyAchse - ty);
-                        if (Vertauscht1 == 0 && LineP3toP1 >= Math.Min(LineP3toP2, LineP2toP) && LineP3toP1 <= Math.Max(LineP3toP2, LineP2toP))
+                        double LineP2toPixel = Math.Atan2(P2neu[0] - xAchse - lx, P2neu[1] - hoeheyAchse - ty);
+                        if (Vertauscht1 == 0 && LineP2toPixel >= Math.Min(LineP2toP3, LineP2toP1) && LineP2toPixel <= Math.Max(LineP2toP3, LineP2toP1))
                         {
                             iIDMatrix[xAchse, hoeheyAchse] = iIDMatrix[xAchse, hoeheyAchse] + 1;
                         }
                         if (Vertauscht1 == 1)
                         {
-                            if (LineP3toP1 >= LineP3toP2 || LineP3toP1 <= LineP2toP)
+                            if (LineP2toPixel >= LineP2toP3 || LineP2toPixel <= LineP2toP1)
                             {
                                 iIDMatrix[xAchse, hoeheyAchse] = iIDMatrix[xAchse, hoeheyAchse] + 1;
                             }
                         }
                         if (Vertauscht1 == -1)
                         {
-                            if (LineP3toP1 <= LineP3toP2 || LineP3toP1 >= LineP2toP)
+                            if (LineP2toPixel <= LineP2toP3 || LineP2toPixel >= LineP2toP1)
                             {
                                 iIDMatrix[xAchse, hoeheyAchse] = iIDMatrix[xAchse, hoeheyAchse] + 1;
                             }
