@@ -507,7 +507,7 @@ namespace AKFB_2
                     {
                         v6[0] = x - 1;
                         v6[1] = y;
-                        // The matrix index runs up to matrixsize inclusive, which shows that
+                        // The matrix index runs up to matrixsize inclusive, because
                         // getmatrixsize returns the highest index, not the count.
                         v6[2] = Matrix[x - 1, y];
 

@@ -6,7 +6,7 @@ using Xunit;
 
 public class MeshTests
 {
-    // Die Matrix aus den Issues: m[x,y] = off + s·(0.5 + 0.3·sin(x/2) + 0.2·cos(y/1.5))
+    // Testmatrix: m[x,y] = off + s·(0.5 + 0.3·sin(x/2) + 0.2·cos(y/1.5))
     static double[,] Welle(double s, double off)
     {
         double[,] Matrix = new double[10, 7];
