@@ -268,7 +268,7 @@ namespace AKFB_2._
             double abs2;
             double dpot;
             double bpot;
-            double[] Starpunkt = new double[3];
+            double[] Startpunkt = new double[3];
             
             abs1 = Math.Max(Math.Abs(xmin), Math.Abs(xmax));
             abs2 = Math.Max(Math.Abs(ymin), Math.Abs(ymax));
@@ -302,13 +302,13 @@ namespace AKFB_2._
                 // Draws at most 100 ticks in each direction, starting from the origin.
                 for (i = 0; i < 100; i++)
                 {
-                    Starpunkt[0] = Math.Pow(10, dpot) * i;
-                    Starpunkt[1] = 0;
-                    if (Starpunkt[0] > xmax)
+                    Startpunkt[0] = Math.Pow(10, dpot) * i;
+                    Startpunkt[1] = 0;
+                    if (Startpunkt[0] > xmax)
                     {
                         break;
                     }
-                    Graph = drawSenkrechteMarke(ref Graph, Starpunkt, Farbe);
+                    Graph = drawSenkrechteMarke(ref Graph, Startpunkt, Farbe);
                 }
 
                 halt = false;
@@ -320,15 +320,15 @@ namespace AKFB_2._
             {
                 for (i = 0; i < 100; i++)
                 {
-                    Starpunkt[0] = -Math.Pow(10, dpot) * i;
-                    Starpunkt[1] = 0;
+                    Startpunkt[0] = -Math.Pow(10, dpot) * i;
+                    Startpunkt[1] = 0;
                     // xmin is always 0 in createGraph, so this test is true at the second tick.
                     // Only the tick at the origin is drawn on the negative side.
-                    if (Starpunkt[0] < -xmin)
+                    if (Startpunkt[0] < -xmin)
                     {
                         break;
                     }
-                    Graph = drawSenkrechteMarke(ref Graph, Starpunkt, Farbe);
+                    Graph = drawSenkrechteMarke(ref Graph, Startpunkt, Farbe);
                 }
 
                 halt = false;
@@ -339,13 +339,13 @@ namespace AKFB_2._
             {
                 for (i = 0; i < 100; i++)
                 {
-                    Starpunkt[1] = Math.Pow(10, bpot) * i;
-                    Starpunkt[0] = 0;
-                    if (Starpunkt[1] > ymax)
+                    Startpunkt[1] = Math.Pow(10, bpot) * i;
+                    Startpunkt[0] = 0;
+                    if (Startpunkt[1] > ymax)
                     {
                         break;
                     }
-                    Graph = drawWaagerechteMarke(ref Graph, Starpunkt, Farbe);
+                    Graph = drawWaagerechteMarke(ref Graph, Startpunkt, Farbe);
                 }
 
                 halt = false;
@@ -356,13 +356,13 @@ namespace AKFB_2._
             {
                 for (i = 0; i < 100; i++)
                 {
-                    Starpunkt[1] = -Math.Pow(10, bpot) * i;
-                    Starpunkt[0] = 0;
-                    if (Starpunkt[1] < ymin)
+                    Startpunkt[1] = -Math.Pow(10, bpot) * i;
+                    Startpunkt[0] = 0;
+                    if (Startpunkt[1] < ymin)
                     {
                         break;
                     }
-                    Graph = drawWaagerechteMarke(ref Graph, Starpunkt, Farbe);
+                    Graph = drawWaagerechteMarke(ref Graph, Startpunkt, Farbe);
                 }
 
                 halt = false;
